@@ -23,7 +23,7 @@ internal class NamedSandboxItems : Tweak {
 	}
 
     void On_SandboxEditorSelector_UpdateInfoLabel(On.Menu.SandboxEditorSelector.orig_UpdateInfoLabel orig, Menu.SandboxEditorSelector self, int x, int y) {
-		if(!options.poleSlideBoost.Value) {
+		if(!options.namedSandboxItems.Value) {
 			orig(self, x, y);
 		} else {
             // While a performance warning is active, or the cell is outside the grid, the label is

@@ -15,11 +15,17 @@ internal class StunCamoLoss : Tweak
 	}
 
 	/// <summary>
-	/// Runs the camo update as if not stunned, then puts the real stun value back so other code
-	/// still sees it.
+	/// With the switch on, runs the camo update as if not stunned, then puts the real stun value back
+	/// so other code still sees it.
 	/// </summary>
 	private void On_Player_CamoUpdate(On.Player.orig_CamoUpdate orig, Player self)
 	{
+		if (!options.watcher_stunCamoLoss.Value)
+		{
+			orig(self);
+			return;
+		}
+
 		int stun = self.stun;
 		self.stun = 0;
 
