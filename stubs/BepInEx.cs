@@ -9,7 +9,4 @@ public class BaseUnityPlugin : MonoBehaviour
 }
 
 [AttributeUsage(AttributeTargets.Class)]
-public class BepInPlugin(string GUID, string Name, string Version) : Attribute
-{
-	public readonly string GUID = GUID, Name = Name, Version = Version;
-}
+public class BepInPlugin(string GUID, string Name, string Version) : Attribute;

@@ -91,7 +91,6 @@ public class ConfigHolder
 
 public class Configurable<T>(string key, T defaultValue, ConfigurableInfo info)
 {
-	public readonly string key = key;
 	public readonly ConfigurableInfo info = info;
 	public T Value = defaultValue;
 }
@@ -184,7 +183,7 @@ public class Player : Creature
 
 	public struct InputPackage
 	{
-		public int x, y;
+		public int x;
 		public bool pckp;
 	}
 
@@ -321,8 +320,6 @@ public class LightSource(Vector2 initPos, bool environmentalLight, Color color, 
 	public Vector2 pos = initPos;
 	public Color color = color;
 	public float setRad, setAlpha, affectedByPaletteDarkness;
-	public readonly bool environmentalLight = environmentalLight;
-	public readonly UpdatableAndDeletable tiedToObject = tiedToObject;
 }
 
 public class FlareBomb : PhysicalObject

@@ -36,13 +36,11 @@ public class UIfocusable(Vector2 pos) : UIelement(pos)
 	}
 }
 
-public class FocusMenuPointer(FocusMenuPointer.MenuUI menuUI) : UIfocusable(default)
+public class FocusMenuPointer() : UIfocusable(default)
 {
 	public enum MenuUI { CurrentTabButton }
 
-	public readonly MenuUI menuUI = menuUI;
-
-	public static FocusMenuPointer GetPointer(MenuUI menuUI) => new(menuUI);
+	public static FocusMenuPointer GetPointer(MenuUI menuUI) => new();
 }
 
 public class OpCheckBox(Configurable<bool> config, Vector2 pos) : UIfocusable(pos)
@@ -58,14 +56,12 @@ public class OpSimpleButton(Vector2 pos, string text) : UIfocusable(pos)
 public class OpLabel(float posX, float posY, string text, bool bigText) : UIelement(new(posX, posY))
 {
 	public string text = text;
-	public readonly bool bigText = bigText;
 	public Color color = MenuColorEffect.rgbMediumGrey;
 	public BumpBehaviour bumpBehav;
 }
 
 public class OpTab(OptionInterface owner, string name)
 {
-	public readonly OptionInterface owner = owner;
 	public readonly string name = name;
 	public Color colorButton = MenuColorEffect.rgbMediumGrey;
 	public readonly List<UIelement> items = [];

@@ -1,5 +1,6 @@
 // Stand-in for the game's Remix mod list: a button for each installed mod, its edge colour and the preview of its
 // target game version.
+using System.Collections.Generic;
 using System.Linq;
 using Menu.Remix.MixedUI;
 using UnityEngine;
@@ -9,7 +10,7 @@ namespace Menu.Remix;
 
 public class MenuModList
 {
-	public readonly System.Collections.Generic.List<ModButton> modButtons = [];
+	public readonly List<ModButton> modButtons = [];
 
 	/// <summary>
 	/// Selects the button of each enabled mod.
@@ -64,9 +65,5 @@ public static class OptionalText
 {
 	public enum ID { ModRequires_3 }
 
-	public static string GetText(ID id) => id switch
-	{
-		ID.ModRequires_3 => "Made for game version <TargetVersion>, running <GameVersion>",
-		_ => id.ToString()
-	};
+	public static string GetText(ID id) => "Made for game version <TargetVersion>, running <GameVersion>";
 }
