@@ -81,9 +81,9 @@ internal class Options : OptionInterface
 					UIfocusable.MutualVerticalFocusableBind(prev, newConfigButton);
 				}
 				newConfigButton.SetNextFocusable(UIfocusable.NextDirection.Left, FocusMenuPointer.GetPointer(FocusMenuPointer.MenuUI.CurrentTabButton));
-				// Pressing up on a row points back to itself; the link to the row above comes from
-				// MutualVerticalFocusableBind on the next pass.
-				newConfigButton.SetNextFocusable(UIfocusable.NextDirection.Up, newConfigButton);
+				// Pressing up on the first row points back to itself; every later row keeps the link to
+				// the row above from MutualVerticalFocusableBind.
+				newConfigButton.SetNextFocusable(UIfocusable.NextDirection.Up, prev ?? newConfigButton);
 
 				tab.AddItems(newConfigButton);
 				prev = newConfigButton;
@@ -117,7 +117,7 @@ internal class Options : OptionInterface
 					UIfocusable.MutualVerticalFocusableBind(prev, newConfigButton);
 				}
 				newConfigButton.SetNextFocusable(UIfocusable.NextDirection.Left, FocusMenuPointer.GetPointer(FocusMenuPointer.MenuUI.CurrentTabButton));
-				newConfigButton.SetNextFocusable(UIfocusable.NextDirection.Up, newConfigButton);
+				newConfigButton.SetNextFocusable(UIfocusable.NextDirection.Up, prev ?? newConfigButton);
 
 				tab.AddItems(newConfigButton);
 				prev = newConfigButton;

@@ -54,6 +54,8 @@ public class StartTests
 			Assert.Equal(names[i], label.text);
 			Assert.Equal(switches[i].info.description, label.description);
 			Assert.Equal(label.description, box.description);
+			// Up goes to the row above; the first row keeps its own.
+			Assert.Equal(Math.Max(2 * i - 2, 0), general.items.IndexOf(box.next[UIfocusable.NextDirection.Up]));
 		}
 
 		ModManager.Watcher = true;

@@ -53,14 +53,14 @@ internal class GlowingFlashbang : Tweak
 			return;
 		}
 
-		// Skipped so a deleted bomb does not run its update again.
-		if (self.slatedForDeletetion)
-			return;
+		// Skipped so a deleted bomb does not run its update again; its light is still taken away below.
+		if (!self.slatedForDeletetion)
+		{
+			// Set before every original update, so the bomb's own light is always the inert FakeLight.
+			self.light = fakeLight;
 
-		// Set before every original update, so the bomb's own light is always the inert FakeLight.
-		self.light = fakeLight;
-
-		orig(self, eu);
+			orig(self, eu);
+		}
 
 		if (self.slatedForDeletetion)
 		{

@@ -91,7 +91,7 @@ internal class ModListColours : Tweak {
 			// mod has no specified version
 			self.lblTargetVersion.color = cUnspecifiedVersion;
 		}
-		else if ("v1.10.1".StartsWith(mod.targetGameVersion)) {
+		else if ("v1.10.1.".StartsWith(mod.targetGameVersion + ".")) {
 			// unmodified value
 			self.lblTargetVersion.color = MenuColorEffect.rgbMediumGrey;
 		}

@@ -35,11 +35,12 @@ internal class PoleSlideBoost : Tweak {
 
 		bool bellyslide = self.animation == Player.AnimationIndex.BellySlide;
 
-		// This checks the centre tile, then left, then right. Each tile that has a pole applies
-		// its own grab, so when several match, the last one sets the facing and the snap position.
+		// This checks the centre tile, then the side nearer the player, then the other side, and
+		// grabs the first pole it finds.
+		int nearerSide = self.bodyChunks[0].pos.x < self.room.MiddleOfTile(intVector).x ? -1 : 1;
 		for (int i = 0; i < (ReducedSlideDirections ? 3 : 1); i++) {
-			// maps i -> (0, -1, 1)
-			int dx = i > 0 ? (i == 1 ? -1 : 1) : 0;
+			// maps i -> (0, nearerSide, -nearerSide)
+			int dx = i > 0 ? (i == 1 ? nearerSide : -nearerSide) : 0;
 
 			if (self.room.GetTile(intVector + new IntVector2(dx, 0)).verticalBeam) {
 				IntVector2 intVector2 = intVector + new IntVector2(dx, 0);
@@ -66,6 +67,7 @@ internal class PoleSlideBoost : Tweak {
 
 				// This snaps the player horizontally onto the pole's tile centre.
 				self.bodyChunks[0].pos.x = self.room.MiddleOfTile(intVector2).x;
+				break;
 			}
 		}
 	}
