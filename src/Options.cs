@@ -28,7 +28,7 @@ internal class Options : OptionInterface
 	public readonly Configurable<bool> watcher_stunCamoLoss;
 
 
-	private float gyo;
+	private float topY;
 
 	public Options(BaseUnityPlugin plugin)
 	{
@@ -61,16 +61,16 @@ internal class Options : OptionInterface
 	/// </summary>
 	private void PopulateWithConfigs(OpTab tab, Configurable<bool>[] boolConfigs, Configurable<bool>[] cheatBoolConfigs)
 	{
-		float gUiY = 0f;
+		float offsetY = 0f;
 		UIfocusable prev = null;
 		// Reset on each call so every tab starts its rows from the top.
-		gyo = 550f;
+		topY = 550f;
 
 		if (boolConfigs != null)
 		{
 			for (int i = 0; i < boolConfigs.Length; i++)
 			{
-				OpCheckBox newConfigButton = new(boolConfigs[i], new Vector2(20f, gyo - gUiY))
+				OpCheckBox newConfigButton = new(boolConfigs[i], new Vector2(20f, topY - offsetY))
 				{
 					description = Translate(boolConfigs[i].info.description)
 				};
@@ -90,22 +90,22 @@ internal class Options : OptionInterface
 
 				// The label shares the checkbox's bump behaviour and description, so hovering
 				// either gives the same highlight and tooltip.
-				tab.AddItems(new OpLabel(60f, gyo - gUiY, Translate(boolConfigs[i].info.Tags[0] as string), false)
+				tab.AddItems(new OpLabel(60f, topY - offsetY, Translate(boolConfigs[i].info.Tags[0] as string), false)
 				{
 					bumpBehav = newConfigButton.bumpBehav,
 					description = newConfigButton.description
 				});
-				gUiY += 30f;
+				offsetY += 30f;
 			}
 		}
 
-		gUiY += 30;
+		offsetY += 30;
 
 		if (cheatBoolConfigs != null)
 		{
 			for (int i = 0; i < cheatBoolConfigs.Length; i++)
 			{
-				OpCheckBox newConfigButton = new(cheatBoolConfigs[i], new Vector2(20f, gyo - gUiY))
+				OpCheckBox newConfigButton = new(cheatBoolConfigs[i], new Vector2(20f, topY - offsetY))
 				{
 					description = Translate(cheatBoolConfigs[i].info.description),
 					colorEdge = cheatColour
@@ -122,13 +122,13 @@ internal class Options : OptionInterface
 				tab.AddItems(newConfigButton);
 				prev = newConfigButton;
 
-				tab.AddItems(new OpLabel(60f, gyo - gUiY, Translate(cheatBoolConfigs[i].info.Tags[0] as string), false)
+				tab.AddItems(new OpLabel(60f, topY - offsetY, Translate(cheatBoolConfigs[i].info.Tags[0] as string), false)
 				{
 					bumpBehav = newConfigButton.bumpBehav,
 					description = newConfigButton.description,
 					color = cheatColour
 				});
-				gUiY += 30f;
+				offsetY += 30f;
 			}
 		}
 	}
