@@ -54,7 +54,7 @@ internal class EatUnderwater : Tweak
 	{
 		List<CodeInstruction> list = instructions.ToList();
 
-		// `if (this.isRivulet) {` changed to `if (MY_CUSTOM_METHOD(this)) {`
+		// `if (this.isRivulet) {` changed to `if (CanEatUnderwater(this)) {`
 
 		for (int i = 0; i < list.Count; i++)
 		{
@@ -62,7 +62,7 @@ internal class EatUnderwater : Tweak
 
 			if (code.opcode == OpCodes.Call && code.operand.ToString().Contains("get_isRivulet"))
 			{
-				list[i] = new CodeInstruction(OpCodes.Call, AccessTools.Method(typeof(EatUnderwater), nameof(MY_CUSTOM_METHOD)));
+				list[i] = new CodeInstruction(OpCodes.Call, AccessTools.Method(typeof(EatUnderwater), nameof(CanEatUnderwater)));
 				break;
 			}
 
@@ -74,7 +74,7 @@ internal class EatUnderwater : Tweak
 	/// Called from inside the patched GrabUpdate, so Instance has to be set while the patch is
 	/// live.
 	/// </summary>
-	private static bool MY_CUSTOM_METHOD(Player player)
+	private static bool CanEatUnderwater(Player player)
 	{
 		if (Instance.options.eatUnderwater.Value)
 			return true;
